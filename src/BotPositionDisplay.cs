@@ -1,5 +1,4 @@
 using System.Collections;
-using DORRANIA.AssetStore.pl;
 using H.Games.DuneRacer.Levels;
 using H.Games.DuneRacer.Gameplay.Bots;
 using UnityEngine;

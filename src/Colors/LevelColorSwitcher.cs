@@ -1,6 +1,5 @@
 using System.Collections;
 using H.Games.DuneRacer.Levels;
-using DORRANIA.AssetStore.pl;
 using UnityEngine;
 
 namespace H.Games.DuneRacer.Output.Colors
