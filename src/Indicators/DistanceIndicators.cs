@@ -259,9 +259,9 @@ namespace H.Games.DuneRacer.Output.Indicators
                     rightIndicator.UpdatePosition(position - 1);
                     rightIndicator.SetFlag(nextBot.SkinConfig);
 
-                    // Uses the same player-minus-Min sample point as the left side, not an x ahead
-                    // of the player.
-                    var x = player.position.x - activeRightBotDistanceRange.Min;
+                    // Height comes from the path just off screen on the right, ahead of the
+                    // player, falling back to the player's height if no segment covers that x.
+                    var x = player.position.x + activeRightBotDistanceRange.Min;
                     var segment = pathController.GetSegmentFor(x);
                     if (segment != null)
                     {

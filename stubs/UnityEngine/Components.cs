@@ -4,15 +4,17 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// Keeps its bool and trigger parameters; a trigger stays set once set.
+    /// Keeps its bool and trigger parameters; a trigger stays set until the next frame plays it.
     /// </summary>
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
+        private readonly HashSet<string> triggers = new HashSet<string>();
 
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public void SetTrigger(string name) => parameters[name] = true;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var value) && value;
+        public void SetTrigger(string name) => triggers.Add(name);
+        public bool GetBool(string name) => triggers.Contains(name) || parameters.TryGetValue(name, out var value) && value;
+        internal void PlayTriggers() => triggers.Clear();
     }
 
     public class TextMesh : Component

@@ -7,8 +7,8 @@ using System.Reflection;
 namespace UnityEngine
 {
     /// <summary>
-    /// The engine's loop, driven by the host: each Step advances the clock, runs pending Starts,
-    /// then Updates, then the coroutines that are due.
+    /// The engine's loop, driven by the host: each Step advances the clock, plays the animators'
+    /// triggers, runs pending Starts, then Updates, then the coroutines that are due.
     /// </summary>
     public static class Engine
     {
@@ -22,6 +22,8 @@ namespace UnityEngine
         {
             Time += deltaTime;
             Frame++;
+            foreach (var animator in Object.FindObjectsOfType<Animator>())
+                animator.PlayTriggers();
             foreach (var behaviour in Running().Where(b => !b.started))
             {
                 behaviour.started = true;

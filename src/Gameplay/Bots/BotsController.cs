@@ -5,7 +5,8 @@ using UnityEngine;
 namespace H.Games.DuneRacer.Gameplay.Bots
 {
     /// <summary>
-    /// Race places of the player and the active bots, by x: 1 is the racer farthest ahead.
+    /// Race places of the player and all the bots, by x: 1 is the racer farthest ahead. Bots whose
+    /// GameObject is inactive still hold their places but are not among ActiveBots.
     /// </summary>
     public class BotsController : MonoBehaviour
     {
@@ -20,7 +21,7 @@ namespace H.Games.DuneRacer.Gameplay.Bots
         /// <summary>
         /// The number of racers, the player included.
         /// </summary>
-        public int LastPosition => ActiveBots.Count() + 1;
+        public int LastPosition => bots.Length + 1;
 
         public int GetCurrentPosition()
         {
@@ -41,12 +42,12 @@ namespace H.Games.DuneRacer.Gameplay.Bots
         /// </summary>
         public BotController GetBotAtPosition(int index)
         {
-            return ActiveBots.OrderByDescending(bot => bot.transform.position.x).ElementAtOrDefault(index);
+            return bots.OrderByDescending(bot => bot.transform.position.x).ElementAtOrDefault(index);
         }
 
         private int GetPositionAt(float x)
         {
-            return ActiveBots.Count(bot => bot.transform.position.x > x) + 1;
+            return bots.Count(bot => bot.transform.position.x > x) + 1;
         }
     }
 }
