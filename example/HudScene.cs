@@ -55,6 +55,7 @@ namespace HudExample
         public readonly PathLevelController PathLevel;
         public readonly Camera Camera;
         public readonly Transform Player;
+        public readonly BotsController BotsController;
         public readonly BotController[] Bots = new BotController[BotCount];
         public readonly SkinItemConfig[] Skins = new SkinItemConfig[BotCount];
         public readonly Material Material = new Material { name = "Dunes" };
@@ -82,6 +83,7 @@ namespace HudExample
         public readonly Animator PerfectCircle;
         public readonly Animator CrashBackground;
         public readonly Transform ShakenItem;
+        public readonly ColorThemeData[] Themes;
         public readonly ParticleSystem ThemeParticles;
         public readonly Image ThemeImage;
         public readonly SpriteRenderer ThemeSprite;
@@ -120,8 +122,9 @@ namespace HudExample
                 Bots[i] = Make("Bot " + i).AddComponent<BotController>();
                 Bots[i].SkinConfig = Skins[i];
             }
-            var bots = Set(game.AddComponent<BotsController>(), "player", Player, "bots", Bots);
-            var positionController = Set(game.AddComponent<CurrentPositionController>(), "botsController", bots);
+            BotsController = Set(game.AddComponent<BotsController>(), "player", Player, "bots", Bots);
+            var positionController = Set(game.AddComponent<CurrentPositionController>(), "botsController",
+                BotsController);
 
             // The path rises and falls every 20 units, from x -100 to 300.
             var segments = new PathSegment[20];
@@ -183,7 +186,7 @@ namespace HudExample
                 label.Id = i;
                 label.LevelBeginController = LevelBegin;
                 label.LevelFinishController = LevelFinish;
-                label.BotsController = bots;
+                label.BotsController = BotsController;
             }
 
             var indicatorConfig = ScriptableObject.CreateInstance<DistanceIndicatorConfig>();
@@ -199,7 +202,7 @@ namespace HudExample
             Set(Make("Distance Indicators").AddComponent<DistanceIndicators>(), "config", indicatorsConfig,
                 "leftIndicator", leftIndicator, "rightIndicator", rightIndicator, "levelBeginController", LevelBegin,
                 "levelContinueController", LevelContinue, "levelFinishController", LevelFinish,
-                "playerHealthController", Health, "botsController", bots, "player", Player, "pathController", path,
+                "playerHealthController", Health, "botsController", BotsController, "player", Player, "pathController", path,
                 "cameraDistanceController", cameraDistance);
 
             display = Make("Finish");
@@ -235,13 +238,13 @@ namespace HudExample
                 "playerLandingController", Landing, "itemShaker", shaker);
 
             // Three themes of two colours: sand, dusk and night.
-            var themes = new[]
+            Themes = new[]
             {
                 new ColorThemeData { Colors = new[] { new Color(0.9f, 0.8f, 0.5f), new Color(0.6f, 0.4f, 0.2f) } },
                 new ColorThemeData { Colors = new[] { new Color(0.8f, 0.4f, 0.3f), new Color(0.3f, 0.2f, 0.4f) } },
                 new ColorThemeData { Colors = new[] { new Color(0.2f, 0.2f, 0.4f), new Color(0.1f, 0.1f, 0.2f) } }
             };
-            object[] switcherFields = { "duration", 1f, "interval", 0.25f, "colorThemes", themes,
+            object[] switcherFields = { "duration", 1f, "interval", 0.25f, "colorThemes", Themes,
                 "levelController", Level, "levelBeginController", LevelBegin };
             Set(Set(Make("Material Colors").AddComponent<MaterialColorSwitcher>(), switcherFields),
                 "numOfColors", 2, "material", Material);

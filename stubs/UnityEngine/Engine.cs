@@ -73,7 +73,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Calls the message as Unity does: by name, the most derived declaration, private ones of
-        /// base classes included.
+        /// base classes included; an exception it throws is logged and the engine goes on.
         /// </summary>
         internal static void Send(MonoBehaviour behaviour, string message)
         {
@@ -84,7 +84,14 @@ namespace UnityEngine
                 var method = type.GetMethod(message, flags, null, System.Type.EmptyTypes, null);
                 if (method != null)
                 {
-                    method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
+                    try
+                    {
+                        method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
+                    }
+                    catch (System.Exception exception)
+                    {
+                        System.Console.Error.WriteLine(exception);
+                    }
                     return;
                 }
             }
