@@ -69,6 +69,7 @@ namespace HudExample
             Print(scene, "death");
 
             scene.LevelContinue.ContinueLevel();
+            scene.Health.OnPlayerHealthUpdated?.Invoke(scene.Health.MaxHealth);
             Frames(scene, 1);
             Print(scene, "continue");
 

@@ -24,10 +24,13 @@ namespace UnityEngine
             Frame++;
             foreach (var animator in Object.FindObjectsOfType<Animator>())
                 animator.PlayTriggers();
-            foreach (var behaviour in Running().Where(b => !b.started))
+            foreach (var behaviour in Running())
             {
-                behaviour.started = true;
-                Send(behaviour, "Start");
+                if (!behaviour.started && behaviour.gameObject.activeSelf)
+                {
+                    behaviour.started = true;
+                    Send(behaviour, "Start");
+                }
             }
             foreach (var behaviour in Running())
                 if (behaviour.gameObject.activeSelf)
