@@ -24,7 +24,7 @@ namespace UnityEngine
             Frame++;
             foreach (var animator in Object.FindObjectsOfType<Animator>())
                 animator.PlayTriggers();
-            foreach (var behaviour in Running())
+            foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 if (!behaviour.started && behaviour.gameObject.activeSelf)
                 {
@@ -32,7 +32,7 @@ namespace UnityEngine
                     Send(behaviour, "Start");
                 }
             }
-            foreach (var behaviour in Running())
+            foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>())
                 if (behaviour.gameObject.activeSelf)
                     Send(behaviour, "Update");
             foreach (var coroutine in Coroutines.ToList())
@@ -50,11 +50,6 @@ namespace UnityEngine
             Coroutines.Clear();
             Time = 0;
             Frame = 0;
-        }
-
-        private static List<MonoBehaviour> Running()
-        {
-            return Object.FindObjectsOfType<MonoBehaviour>().ToList();
         }
 
         internal static void Enable(MonoBehaviour behaviour)
