@@ -54,10 +54,15 @@ namespace H.Games.DuneRacer.Output
 
         private void Update()
         {
+            // Before the first level start there is no length to measure against, so the marker
+            // stays where it is.
+            if (levelLength == 0f)
+            {
+                return;
+            }
             var distance = player.position.x - levelStart;
             var position = indicator.localPosition;
-            // Ratio is not clamped, so the marker can go past the range ends; before the first
-            // level start, length is zero and the ratio is not finite.
+            // Ratio is not clamped, so the marker can go past the range ends.
             position.x = positionRange.Lerp(distance / levelLength);
             indicator.localPosition = position;
         }

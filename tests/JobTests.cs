@@ -93,6 +93,8 @@ namespace Tests
         {
             var scene = new HudScene();
             scene.PathLevel.LevelStart = 20f;
+            Frames(1);
+            Assert.False(float.IsNaN(scene.MapMarker.localPosition.x));
             scene.LevelBegin.OnLevelStarted();
             Assert.True(scene.MapAnimator.GetBool("shown"));
             scene.Player.position = new Vector3(170f, 0f, 0f);
@@ -126,14 +128,16 @@ namespace Tests
         public void RivalMarkersShowNearestRivalBehindAndAhead()
         {
             var scene = Race();
+            scene.Bots[0].transform.position = new Vector3(30f, 2f, 0f);
             Frames(2);
-            Assert.Equal(new[] { "20", "#1" }, new[] { scene.Right.Distance.text, scene.Right.Position.text });
+            // The range 10 to 60 maps onto the display range 0 to 99.
+            Assert.Equal(new[] { "40", "#1" }, new[] { scene.Right.Distance.text, scene.Right.Position.text });
             Assert.Equal(scene.Skins[0].SkinSprite, scene.Right.Flag.sprite);
             Assert.Equal(scene.Skins[0].SkinColor.Default, scene.Right.Flag.color);
             // Bot 0 at height 2 is at viewport 0.6; the marker closes half the gap a frame.
             Assert.Equal(0.55f, scene.Right.Transform.anchorMin.y, 3);
             Assert.True(scene.Left.Animator.GetBool("shown"));
-            Assert.Equal(new[] { "15", "#3" }, new[] { scene.Left.Distance.text, scene.Left.Position.text });
+            Assert.Equal(new[] { "10", "#3" }, new[] { scene.Left.Distance.text, scene.Left.Position.text });
             Assert.Equal(scene.Skins[1].SkinSprite, scene.Left.Flag.sprite);
         }
 

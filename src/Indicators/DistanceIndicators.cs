@@ -192,10 +192,10 @@ namespace H.Games.DuneRacer.Output.Indicators
             leftIndicator.Shown = shown;
             if (shown)
             {
-                // Normalises the distance within the range and maps it back, so the shown number
-                // follows the current range bounds.
+                // Normalises the distance within the range and maps it onto the display range, so
+                // the far end of the range shows the same number as the pinned maximum.
                 var lerp = activeLeftBotDistanceRange.GetLerp(distance);
-                var realDistance = Mathf.RoundToInt(activeLeftBotDistanceRange.Lerp(lerp));
+                var realDistance = Mathf.RoundToInt(config.DistanceDisplayRange.Lerp(lerp));
                 leftIndicator.UpdateDistance(realDistance, false);
                 // The rival behind sits one place after the player.
                 leftIndicator.UpdatePosition(position + 1);
@@ -289,7 +289,7 @@ namespace H.Games.DuneRacer.Output.Indicators
             if (shown)
             {
                 var lerp = activeRightBotDistanceRange.GetLerp(distance);
-                var realDistance = Mathf.RoundToInt(activeRightBotDistanceRange.Lerp(lerp));
+                var realDistance = Mathf.RoundToInt(config.DistanceDisplayRange.Lerp(lerp));
                 rightIndicator.UpdateDistance(realDistance, false);
                 // The rival ahead sits one place before the player.
                 rightIndicator.UpdatePosition(position - 1);
