@@ -80,7 +80,7 @@ namespace H.Games.DuneRacer.Output.Colors
             var time = 0f;
             while (time < duration)
             {
-                SetColors(ColorThemeData.Lerp(@from, to, time / duration));
+                SetColors(ColorThemeData.Lerp(from, to, time / duration));
                 // Time advances by the nominal interval, not real time, so a fade of duration 1
                 // with interval 0.1 takes about ten steps.
                 time += interval;
@@ -88,7 +88,7 @@ namespace H.Games.DuneRacer.Output.Colors
             }
 
             // Ends exactly on the target colours, since the loop stops before t reaches 1.
-            SetColors(ColorThemeData.Lerp(@from, to, 1));
+            SetColors(ColorThemeData.Lerp(from, to, 1));
         }
     }
 }
