@@ -1,8 +1,6 @@
 using H.Games.DuneRacer.Core;
 using UnityEngine;
 
-// HINT: For animator
-
 namespace H.Games.DuneRacer.Output.Common
 {
     /// <summary>
